@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using Microsoft.WindowsMobile.Samples.Location;
 using Microsoft.WindowsCE.Forms;
-using BackgroundWorker;
 using System.Reflection;
 
 namespace GPSPosition
@@ -326,7 +325,7 @@ namespace GPSPosition
                             {
                                 l_kmh.Text = (Math.Round(position.Speed * (1.851984), 2).ToString() + "km/h");
                             }
-                            else if (konfig.Geschwindigkeits_format == "Seemeilen pro Stunde (Knoten)")
+                            else if (konfig.Geschwindigkeits_format == "Seemeilen pro Stunde (kts)")
                             {
                                 l_kmh.Text = Math.Round(position.Speed, 2).ToString();
                             }

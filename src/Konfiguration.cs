@@ -245,7 +245,7 @@ namespace GPSPosition
 
             // Directory of the running assembly; the options file lives there rather than in the
             // documents folder.
-            return path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            return path = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
         }
 
         //Methode für die Dokumentenverzeichniserkennung
