@@ -65,9 +65,25 @@ namespace Tests
             ((MenuItem)m).PerformClick();
         }
 
+        //Optionen speichern, wie sie Optionen speichert; das Hauptfenster lädt sie beim Start
+        public static void Optionen(Action<Konfiguration> aendern)
+        {
+            Konfiguration k = new Konfiguration();
+            aendern(k);
+            k.Speichern();
+        }
+
+        //Ein leerer Ordner für die Dateien eines Tests
+        public static string Ordner()
+        {
+            string ordner = Path.Combine(Path.GetTempPath(), "gpsposition_test_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(ordner);
+            return ordner;
+        }
+
         public static string Optionsdatei
         {
-            get { return Path.Combine(Path.GetDirectoryName(typeof(Konfiguration).Assembly.Location), "optionen.txt"); }
+            get { return Path.Combine(Path.GetDirectoryName(new Uri(typeof(Konfiguration).Assembly.CodeBase).LocalPath), "optionen.txt"); }
         }
     }
 
