@@ -130,7 +130,8 @@ namespace Microsoft.WindowsMobile.Samples.Location
             geoeffnet = false;
         }
 
-        //Nach einer Sekunde den Gerätestatus melden, dann jede Sekunde einen Fix
+        //Nach einer Sekunde den Gerätestatus melden, dann jede Sekunde einen Fix;
+        //nach dem Ende der Datei meldet der Empfänger weiter den letzten
         private void abspielen()
         {
             Thread.Sleep(1000);
@@ -146,17 +147,14 @@ namespace Microsoft.WindowsMobile.Samples.Location
             {
                 return;
             }
-            foreach (string zeile in File.ReadAllLines(datei))
+            string[] zeilen = File.ReadAllLines(datei);
+            for (int i = 0; geoeffnet && zeilen.Length > 0; i = Math.Min(i + 1, zeilen.Length - 1))
             {
                 LocationChangedEventHandler ort = LocationChanged;
-                if (!geoeffnet)
-                {
-                    return;
-                }
                 if (ort != null)
                 {
                     LocationChangedEventArgs args = new LocationChangedEventArgs();
-                    args.Position = new GpsPosition(zeile);
+                    args.Position = new GpsPosition(zeilen[i]);
                     ort(this, args);
                 }
                 Thread.Sleep(1000);

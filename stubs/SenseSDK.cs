@@ -87,7 +87,7 @@ namespace StedySoft.SenseSDK
             int y = AutoScrollPosition.Y;
             foreach (Control c in Controls)
             {
-                c.SetBounds(0, y, ClientSize.Width, c.Height);
+                c.SetBounds(0, y, Width - SystemInformation.VerticalScrollBarWidth - 4, c.Height);
                 y += c.Height;
             }
             AutoScrollMinSize = new Size(0, y - AutoScrollPosition.Y);

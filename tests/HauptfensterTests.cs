@@ -16,10 +16,7 @@ namespace Tests
 
         public void Dispose()
         {
-            if (h != null)
-            {
-                h.Close();
-            }
+            Hilfe.Schliessen(h);
             File.Delete(Hilfe.Optionsdatei);
         }
 

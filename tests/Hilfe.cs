@@ -38,6 +38,16 @@ namespace Tests
             return h;
         }
 
+        //Das Fenster schließen und den GPS-Empfänger mit ihm
+        public static void Schliessen(Hauptfenster h)
+        {
+            if (h != null)
+            {
+                h.gps.Close();
+                h.Close();
+            }
+        }
+
         public static void Warten(Func<bool> bedingung, int sekunden = 10)
         {
             Stopwatch uhr = Stopwatch.StartNew();
