@@ -41,7 +41,7 @@ namespace Tests
         //Das Fenster schließen und den GPS-Empfänger mit ihm
         public static void Schliessen(Hauptfenster h)
         {
-            if (h != null)
+            if (h != null && h.gps != null)
             {
                 h.gps.Close();
                 h.Close();
