@@ -118,7 +118,7 @@ namespace Kartenserver
                 {
                     g.FillEllipse(b, x - 6, y - 6, 12, 12);
                 }
-                g.DrawString(marker[0] + ", " + marker[1], SystemFonts.DefaultFont, Brushes.Black, 4, 4);
+                g.DrawString(marker[0] + ", " + marker[1], SystemFonts.DefaultFont, Brushes.Black, x + 8, y + 8);
                 bild.Save(ms, ImageFormat.Png);
                 return ms.ToArray();
             }

@@ -64,10 +64,9 @@ namespace Microsoft.WindowsMobile.PocketOutlook
 
         public OutlookSession()
         {
-            string datei = Path.Combine(speicher(), "accounts.txt");
-            if (File.Exists(datei))
+            if (speicher() != null && File.Exists(Path.Combine(speicher(), "accounts.txt")))
             {
-                foreach (string name in File.ReadAllLines(datei))
+                foreach (string name in File.ReadAllLines(Path.Combine(speicher(), "accounts.txt")))
                 {
                     if (name.Trim().Length > 0)
                     {

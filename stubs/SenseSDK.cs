@@ -27,7 +27,7 @@ namespace StedySoft.SenseSDK
     }
 
     //Eine rollbare Liste, die ihre Einträge in der Reihenfolge des Hinzufügens untereinander stapelt
-    public class SenseListControl : Panel
+    public class SenseListControl : FlowLayoutPanel
     {
         public interface ISenseListItem
         {
@@ -44,7 +44,11 @@ namespace StedySoft.SenseSDK
 
         public SenseListControl()
         {
+            // Füllt das Fenster wie auf dem Telefon, wo das Menü nicht im Fenster liegt
+            Dock = DockStyle.Fill;
             AutoScroll = true;
+            FlowDirection = FlowDirection.TopDown;
+            WrapContents = false;
         }
 
         public void BeginUpdate()
@@ -59,6 +63,8 @@ namespace StedySoft.SenseSDK
 
         public void AddItem(Control item)
         {
+            item.Margin = Padding.Empty;
+            item.Width = Width - SystemInformation.VerticalScrollBarWidth - 4;
             Controls.Add(item);
         }
 
@@ -80,18 +86,6 @@ namespace StedySoft.SenseSDK
         public void ScrollList(int d)
         {
             AutoScrollPosition = new Point(0, -AutoScrollPosition.Y - d);
-        }
-
-        protected override void OnLayout(LayoutEventArgs e)
-        {
-            int y = AutoScrollPosition.Y;
-            foreach (Control c in Controls)
-            {
-                c.SetBounds(0, y, Width - SystemInformation.VerticalScrollBarWidth - 4, c.Height);
-                y += c.Height;
-            }
-            AutoScrollMinSize = new Size(0, y - AutoScrollPosition.Y);
-            base.OnLayout(e);
         }
     }
 
