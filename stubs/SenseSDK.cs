@@ -175,30 +175,52 @@ namespace StedySoft.SenseSDK
         }
     }
 
-    //Haupt- und Nebentext mit einem Kontrollkästchen
-    public class SensePanelCheckboxItem : Panel, SenseListControl.ISenseListItem
+    //Haupt- und Nebentext untereinander: die Grundlage von SensePanelCheckboxItem und SensePanelItem
+    public class SensePanelTextItem : Panel, SenseListControl.ISenseListItem
     {
-        public delegate void StatusEventHandler(object Sender, ItemStatus Status);
-        public event StatusEventHandler OnStatusChanged;
-
-        private Label haupttext = new Label();
-        private Label nebentext = new Label();
-        private CheckBox kaestchen = new CheckBox();
+        protected Label haupttext = new Label();
+        protected Label nebentext = new Label();
 
         public bool ButtonAnimation { get; set; }
-        public bool ProcessEntireButton { get; set; }
 
-        public SensePanelCheckboxItem(string name)
+        public SensePanelTextItem(string name)
         {
             Name = name;
             Height = 44;
-            kaestchen.Dock = DockStyle.Right;
-            kaestchen.Width = 24;
             haupttext.Dock = DockStyle.Top;
             nebentext.Dock = DockStyle.Top;
             nebentext.ForeColor = Color.Gray;
             Controls.Add(nebentext);
             Controls.Add(haupttext);
+        }
+
+        public string PrimaryText
+        {
+            get { return haupttext.Text; }
+            set { haupttext.Text = value; }
+        }
+
+        public string SecondaryText
+        {
+            get { return nebentext.Text; }
+            set { nebentext.Text = value; }
+        }
+    }
+
+    //Haupt- und Nebentext mit einem Kontrollkästchen
+    public class SensePanelCheckboxItem : SensePanelTextItem
+    {
+        public delegate void StatusEventHandler(object Sender, ItemStatus Status);
+        public event StatusEventHandler OnStatusChanged;
+
+        private CheckBox kaestchen = new CheckBox();
+
+        public bool ProcessEntireButton { get; set; }
+
+        public SensePanelCheckboxItem(string name) : base(name)
+        {
+            kaestchen.Dock = DockStyle.Right;
+            kaestchen.Width = 24;
             Controls.Add(kaestchen);
             kaestchen.CheckedChanged += delegate
             {
@@ -209,18 +231,6 @@ namespace StedySoft.SenseSDK
             };
         }
 
-        public string PrimaryText
-        {
-            get { return haupttext.Text; }
-            set { haupttext.Text = value; }
-        }
-
-        public string SecondaryText
-        {
-            get { return nebentext.Text; }
-            set { nebentext.Text = value; }
-        }
-
         public ItemStatus Status
         {
             get { return kaestchen.Checked ? ItemStatus.On : ItemStatus.Off; }
@@ -229,25 +239,13 @@ namespace StedySoft.SenseSDK
     }
 
     //Haupt- und Nebentext, die auf einen Klick reagieren
-    public class SensePanelItem : Panel, SenseListControl.ISenseListItem
+    public class SensePanelItem : SensePanelTextItem
     {
         public delegate void ClickEventHandler(object Sender);
         public new event ClickEventHandler OnClick;
 
-        private Label haupttext = new Label();
-        private Label nebentext = new Label();
-
-        public bool ButtonAnimation { get; set; }
-
-        public SensePanelItem(string name)
+        public SensePanelItem(string name) : base(name)
         {
-            Name = name;
-            Height = 44;
-            haupttext.Dock = DockStyle.Top;
-            nebentext.Dock = DockStyle.Top;
-            nebentext.ForeColor = Color.Gray;
-            Controls.Add(nebentext);
-            Controls.Add(haupttext);
             EventHandler klick = delegate
             {
                 if (OnClick != null)
@@ -258,18 +256,6 @@ namespace StedySoft.SenseSDK
             Click += klick;
             haupttext.Click += klick;
             nebentext.Click += klick;
-        }
-
-        public string PrimaryText
-        {
-            get { return haupttext.Text; }
-            set { haupttext.Text = value; }
-        }
-
-        public string SecondaryText
-        {
-            get { return nebentext.Text; }
-            set { nebentext.Text = value; }
         }
     }
 
