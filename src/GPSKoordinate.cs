@@ -139,14 +139,15 @@ namespace GPSPosition {
         /// <returns></returns>
         public double entfernung(double breitengrad1, double laengengrad1, double breitengrad2, double laengengrad2) {
             // Spherical law of cosines on a sphere of radius 6371 km; degrees are turned into
-            // radians first. Example: two points 1° of latitude apart give about 111.2 km.
-            double ergebnis = Math.Acos(
+            // radians first. Example: two points 1° of latitude apart give about 111.2 km. Rounding
+            // can push the sum for equal points just above 1, so it is capped there.
+            double ergebnis = Math.Acos(Math.Min(1,
                      Math.Sin(breitengrad1 * Math.PI / 180) *
                      Math.Sin(breitengrad2 * Math.PI / 180) +
                      Math.Cos(breitengrad1 * Math.PI / 180) *
                      Math.Cos(breitengrad2 * Math.PI / 180) *
                      Math.Cos((laengengrad1 - laengengrad2) * Math.PI / 180)
-                     ) * 6371;
+                     )) * 6371;
 
             return ergebnis;
         }

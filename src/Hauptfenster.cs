@@ -390,7 +390,7 @@ namespace GPSPosition
         {
             if (konfig.Internet_erlauben)
             {
-                if (position.LatitudeValid && position.LongitudeValid)
+                if (position != null && position.LatitudeValid && position.LongitudeValid)
                 {
                     Karte k = new Karte(position.Latitude, position.Longitude);
                     k.ShowDialog();
@@ -411,7 +411,7 @@ namespace GPSPosition
         private void mi_kmlerzeugen_Click(object sender, EventArgs e)
         {
             // Altitude must be valid as well, because it is written as the third coordinate.
-            if (position.SeaLevelAltitudeValid && position.LatitudeValid && position.LongitudeValid)
+            if (position != null && position.SeaLevelAltitudeValid && position.LatitudeValid && position.LongitudeValid)
             {
                  // Falls bereits vorhanden den Dateinamen ändern!
                 string speicherort = konfig.KML_Speicherort;
@@ -465,7 +465,7 @@ namespace GPSPosition
         /// </summary>
         private void mi_textdatei_Click(object sender, EventArgs e)
         {
-            if (position.TimeValid && position.SeaLevelAltitudeValid && position.LatitudeValid && position.LongitudeValid)
+            if (position != null && position.TimeValid && position.SeaLevelAltitudeValid && position.LatitudeValid && position.LongitudeValid)
             {
                 string speicherort = konfig.TXT_Speicherort;
                 StreamWriter afs;
@@ -633,7 +633,7 @@ namespace GPSPosition
         /// </summary>
         private void mi_systemzeitaufgps_Click(object sender, EventArgs e)
         {
-            if(position.TimeValid)
+            if(position != null && position.TimeValid)
             {
                 GPS_Funktion gpsf = new GPS_Funktion();
                 // The offset is taken for the current moment, so it follows daylight saving at the
@@ -662,7 +662,7 @@ namespace GPSPosition
             sms_versandt_ausstehend = true;
             // One valid coordinate is enough to send at once. Otherwise the user may choose to
             // send later, once a position is found.
-            if (position.LatitudeValid || position.LongitudeValid)
+            if (position != null && (position.LatitudeValid || position.LongitudeValid))
             {
                 sms_senden();
             }
@@ -734,7 +734,7 @@ namespace GPSPosition
         private void mi_mail_Click(object sender, EventArgs e)
         {
             mail_versandt_ausstehend = true;
-            if (position.LatitudeValid || position.LongitudeValid)
+            if (position != null && (position.LatitudeValid || position.LongitudeValid))
             {
                 mail_senden();
             }

@@ -141,9 +141,14 @@ namespace GPSPosition
             try
             {
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                Bitmap bit =  new Bitmap(response.GetResponseStream()); 
-	            return bit; 
+                // The response is closed afterwards, or its connection stays taken and later
+                // requests wait for it; the copy keeps the image without the closed stream.
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                using (Bitmap geladen = new Bitmap(response.GetResponseStream()))
+                {
+                    Bitmap bit = new Bitmap(geladen);
+                    return bit;
+                }
             }
             catch 
             { 

@@ -32,6 +32,9 @@ namespace GPSPosition
         public static extern IntPtr CreateFile(string lpFileName, int dwDesiredAccess, int dwShareMode, IntPtr lpSecurityAttributes, int dwCreationDisposition, int dwFlagsAndAttributes, IntPtr hTemplateFile);
 
         [DllImport("coredll.dll", CharSet = CharSet.Unicode, SetLastError = true)]
+        public static extern bool CloseHandle(IntPtr hObject);
+
+        [DllImport("coredll.dll", CharSet = CharSet.Unicode, SetLastError = true)]
         public static extern int DeviceIoControl([In] IntPtr hDevice, [In] int dwIoControlCode, [In] IntPtr lpInputBuffer, [In] int nInBufferSize, [Out] IntPtr lpOutBuffer, [In] int nOutBufferSize, out int lpBytesReturned, [In] IntPtr lpOverlapped);
         #endregion
 
@@ -89,7 +92,12 @@ namespace GPSPosition
 	        int dat = 0;
 	        // The device is opened but needs this init call before reads return data.
 	        if (DeviceIoControl(devHandle,DIO_INIT,IntPtr.Zero, 0, IntPtr.Zero,0,out dat, IntPtr.Zero) == 0)
+	        {
+		        // Without init the handle is closed, so the next call opens and initializes again.
+		        CloseHandle(devHandle);
+		        devHandle = IntPtr.Zero;
 		        return false;
+	        }
 
 	        return true;
         }
@@ -101,8 +109,9 @@ namespace GPSPosition
 	            int dat = 0;
 	            if(DeviceIoControl(devHandle, DIO_QUIT,IntPtr.Zero, 0, IntPtr.Zero, 0, out dat, IntPtr.Zero) == 0)
 		            return false;
-	            // The handle is cleared only after a successful quit; on failure it stays set and
-	            // Stop still marks not ready.
+	            // The handle is closed and cleared only after a successful quit; on failure it stays
+	            // set and Stop still marks not ready.
+	            CloseHandle(devHandle);
 	            devHandle = IntPtr.Zero;
             }
             return true;

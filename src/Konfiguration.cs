@@ -125,11 +125,22 @@ namespace GPSPosition
         //Serialisierung
         private string Serialisierung() 
         {
-            // One line, twelve fields, each followed by the separator. A value that itself
-            // contains ";" shifts every later field on reload, and a line break would cut the line
-            // in two.
-            string fahrtobjekt = format + att_sep + interneterlauben + att_sep + kml_speicherort + att_sep + txt_speicherort + att_sep + geschwindigkeits_format + att_sep + sms_nr + att_sep + sms_text + att_sep + sms_vorschau + att_sep + mailaccount + att_sep + mailtext + att_sep + mailempfaenger + att_sep + mailbetreff + att_sep;
+            // One line, twelve fields, each followed by the separator. A ";" or line break in a
+            // text is masked, so it neither shifts the later fields nor cuts the line in two.
+            string fahrtobjekt = format + att_sep + interneterlauben + att_sep + maskieren(kml_speicherort) + att_sep + maskieren(txt_speicherort) + att_sep + geschwindigkeits_format + att_sep + maskieren(sms_nr) + att_sep + maskieren(sms_text) + att_sep + sms_vorschau + att_sep + maskieren(mailaccount) + att_sep + maskieren(mailtext) + att_sep + maskieren(mailempfaenger) + att_sep + maskieren(mailbetreff) + att_sep;
             return fahrtobjekt;
+        }
+
+        //Trennzeichen und Zeilenumbrüche in einem Feldinhalt maskieren, "%" zuerst
+        private static string maskieren(string wert)
+        {
+            return wert.Replace("%", "%25").Replace(att_sep, "%3B").Replace("\r", "%0D").Replace("\n", "%0A");
+        }
+
+        //Die Maskierung eines Feldinhalts aufheben, "%" zuletzt
+        private static string demaskieren(string wert)
+        {
+            return wert.Replace("%3B", att_sep).Replace("%0D", "\r").Replace("%0A", "\n").Replace("%25", "%");
         }
 
         //Deserialisierung von einem serialisiertem Objekt zum Objekt
@@ -152,10 +163,10 @@ namespace GPSPosition
                         // Fields are matched by position: 0 format through 11 mail subject. Extra
                         // fields beyond 11 are ignored, and missing ones keep their previous
                         // values.
-                        if (att_count == 11) mailbetreff = fahrtobjekt.Substring(pos, i - pos);
-                        if (att_count == 10) mailempfaenger = fahrtobjekt.Substring(pos, i - pos);
-                        if (att_count == 9) mailtext = fahrtobjekt.Substring(pos, i - pos);
-                        if (att_count == 8) mailaccount = fahrtobjekt.Substring(pos, i - pos);
+                        if (att_count == 11) mailbetreff = demaskieren(fahrtobjekt.Substring(pos, i - pos));
+                        if (att_count == 10) mailempfaenger = demaskieren(fahrtobjekt.Substring(pos, i - pos));
+                        if (att_count == 9) mailtext = demaskieren(fahrtobjekt.Substring(pos, i - pos));
+                        if (att_count == 8) mailaccount = demaskieren(fahrtobjekt.Substring(pos, i - pos));
                         if (att_count == 7) 
                         {
                             // Booleans are written by bool.ToString as "True"; any other text
@@ -169,11 +180,11 @@ namespace GPSPosition
                                 sms_vorschau = false; 
                             }
                         }
-                        if (att_count == 6) sms_text = fahrtobjekt.Substring(pos, i - pos);
-                        if (att_count == 5) sms_nr = fahrtobjekt.Substring(pos, i - pos);
+                        if (att_count == 6) sms_text = demaskieren(fahrtobjekt.Substring(pos, i - pos));
+                        if (att_count == 5) sms_nr = demaskieren(fahrtobjekt.Substring(pos, i - pos));
                         if (att_count == 4) geschwindigkeits_format = fahrtobjekt.Substring(pos, i - pos);
-                        if (att_count == 3) txt_speicherort = fahrtobjekt.Substring(pos, i - pos);
-                        if (att_count == 2) kml_speicherort = fahrtobjekt.Substring(pos, i - pos);
+                        if (att_count == 3) txt_speicherort = demaskieren(fahrtobjekt.Substring(pos, i - pos));
+                        if (att_count == 2) kml_speicherort = demaskieren(fahrtobjekt.Substring(pos, i - pos));
 
                         if (att_count == 1)
                         {

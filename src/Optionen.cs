@@ -247,6 +247,7 @@ namespace GPSPosition {
                     itm_acc.Items.Add(new SensePanelComboItem.Item(sess.EmailAccounts[i].Name, "Value:=" + i.ToString()));
                 }
             }
+            sess.Dispose();
             itm_acc.LabelText = "E-Mail versenden über Account:";
             // If the saved account no longer exists, no entry matches and the stored name stays
             // unchanged until the user picks one.
@@ -421,7 +422,7 @@ namespace GPSPosition {
                 // Uses the focused item's rectangle moved into form coordinates by the list's top
                 // edge; without the offset the comparison would use the wrong origin.
                 SenseListControl.ISenseListItem sItem = this.slc_optionen.FocusedItem;
-                Rectangle rect = sItem.ClientRectangle;
+                Rectangle rect = (sItem == null) ? Rectangle.Empty : sItem.ClientRectangle;
                 rect.Offset(0, this.slc_optionen.Bounds.Top);
                 if (sItem is SensePanelTextboxItem) {
                     // Scrolls only for textboxes whose bottom edge falls below the space the

@@ -58,7 +58,7 @@ namespace Microsoft.WindowsMobile.PocketOutlook
         }
     }
 
-    public class OutlookSession
+    public class OutlookSession : IDisposable
     {
         public List<EmailAccount> EmailAccounts = new List<EmailAccount>();
 
@@ -76,6 +76,11 @@ namespace Microsoft.WindowsMobile.PocketOutlook
                     }
                 }
             }
+        }
+
+        //Der Ordner bleibt nicht offen: es gibt nichts freizugeben
+        public void Dispose()
+        {
         }
 
         private static string speicher()

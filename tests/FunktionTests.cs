@@ -48,6 +48,7 @@ namespace Tests
             Assert.Equal(new DateTime(2026, 12, 14, 10, 0, 0), kopie.Datum);
 
             Assert.Equal(111.19, k.entfernung(46, 7, 47, 7), 2);
+            Assert.Equal(0, k.entfernung(40.011, 7, 40.011, 7));
             Assert.Equal(0, k.richtungswinkel(46, 7, 47, 7), 6);
             Assert.Equal(-90, k.richtungswinkel(0, 7, 0, 6), 6);
         }

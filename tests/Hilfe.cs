@@ -38,6 +38,16 @@ namespace Tests
             return h;
         }
 
+        //Hauptfenster zeigen, bevor der Empfänger einen Fix meldet: er meldet nur das Gerät
+        public static Hauptfenster ZeigenOhneFix()
+        {
+            Fixe();
+            Hauptfenster h = new Hauptfenster();
+            h.Show();
+            Warten(() => Label(h, "l_gps") != "");
+            return h;
+        }
+
         //Das Fenster schließen und den GPS-Empfänger mit ihm
         public static void Schliessen(Hauptfenster h)
         {

@@ -87,5 +87,17 @@ namespace Tests
             Assert.Equal(meldung, Klicken("Karte"));
             Assert.Empty(Directory.GetFiles(ordner));
         }
+
+        [Fact]
+        public void VorDemErstenFixMeldenDieMenueeintraegeDas()
+        {
+            h = Hilfe.ZeigenOhneFix();
+            string meldung = "Koordinaten nicht valide: Die Koordinaten sind nicht valide, bitte probieren Sie es erneut!";
+            Assert.Equal(meldung, Klicken("Karte"));
+            Assert.Equal(meldung, Klicken("KML-Export"));
+            Assert.Equal(meldung, Klicken("Textdatei-Export"));
+            Assert.Equal("GPS-Zeit: GPS-Zeit ist nicht valide, bitte probieren Sie es später nochmal!", Klicken("Sync. auf GPS-Zeit"));
+            Assert.Empty(Directory.GetFiles(ordner));
+        }
     }
 }

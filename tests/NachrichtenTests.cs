@@ -103,6 +103,20 @@ namespace Tests
         }
 
         [Fact]
+        public void VorDemErstenFixBietenSmsUndMailDasSpaetereSendenAn()
+        {
+            h = Hilfe.ZeigenOhneFix();
+            using (Meldungen m = new Meldungen(DialogResult.No))
+            {
+                Hilfe.Klicken(h, "Menü", "SMS senden");
+                Hilfe.Klicken(h, "Menü", "Mail senden");
+                Assert.Equal("GPS-Position: Die aktuelle GPS-Position ist noch nicht ermittelt!\nSoll die SMS versandt werden wenn die Position ermittelt ist?\n"
+                    + "GPS-Position: Die aktuelle GPS-Position ist noch nicht ermittelt!\nSoll die E-Mail versandt werden wenn die Position ermittelt ist?", m.Alle);
+            }
+            Assert.Empty(Versandt());
+        }
+
+        [Fact]
         public void BeendenFragtBeiWartenderNachricht()
         {
             ZeigenOhnePosition(";;;14.12.2026 09:59:58;;;0;3");

@@ -35,12 +35,12 @@ namespace Tests
             Eintrag<SensePanelComboItem>(o, "formatgesch").SelectedText = "Seemeilen pro Stunde (kts)";
             Eintrag<SensePanelCheckboxItem>(o, "internetzugriff").Status = ItemStatus.Off;
             Eintrag<SensePanelTextboxItem>(o, "smsnr").Text = "0791234567";
-            Eintrag<SensePanelTextboxItem>(o, "smstext").Text = "Hier: <breite> <laenge>";
+            Eintrag<SensePanelTextboxItem>(o, "smstext").Text = "Hier; <breite> <laenge>";
             Eintrag<SensePanelCheckboxItem>(o, "smsvorschau").Status = ItemStatus.Off;
             Eintrag<SensePanelComboItem>(o, "emailacc").SelectedText = "Arbeit";
             Eintrag<SensePanelTextboxItem>(o, "mailempf").Text = "a@b.example";
             Eintrag<SensePanelTextboxItem>(o, "mailbt").Text = "Betreff";
-            Eintrag<SensePanelTextboxItem>(o, "mailtext").Text = "Text";
+            Eintrag<SensePanelTextboxItem>(o, "mailtext").Text = "Text\nmit 100% Umbruch";
             Hilfe.Klicken(o, "Speichern");
             Assert.Equal(System.Windows.Forms.DialogResult.OK, o.DialogResult);
 
@@ -50,12 +50,12 @@ namespace Tests
             Assert.Equal("Seemeilen pro Stunde (kts)", k.Geschwindigkeits_format);
             Assert.False(k.Internet_erlauben);
             Assert.Equal("0791234567", k.SMS_Nr);
-            Assert.Equal("Hier: <breite> <laenge>", k.SMS_Text);
+            Assert.Equal("Hier; <breite> <laenge>", k.SMS_Text);
             Assert.False(k.SMS_Vorschau);
             Assert.Equal("Arbeit", k.MailAccount);
             Assert.Equal("a@b.example", k.MailEmpfaenger);
             Assert.Equal("Betreff", k.MailBetreff);
-            Assert.Equal("Text", k.MailText);
+            Assert.Equal("Text\nmit 100% Umbruch", k.MailText);
         }
 
         [Fact]
