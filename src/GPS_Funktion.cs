@@ -40,14 +40,14 @@ namespace GPSPosition
             double x_hilf = (laenge_sek - 26782.50) / 10000.0;
 
             //Nordwert in Metern im Schweizer Landeskoordinatensystem
-            int Horizontale_Entfernung = (int)(Math.Round(200147.07 + 308807.95 * y_hilf + 3745.25 * Math.Pow(x_hilf, 2.0) + 76.63 * Math.Pow(y_hilf, 2.0) - 194.56 * Math.Pow(x_hilf, 2.0) * y_hilf + 119.79 * Math.Pow(y_hilf, 3.0), 0));
+            int nordwert = (int)(Math.Round(200147.07 + 308807.95 * y_hilf + 3745.25 * Math.Pow(x_hilf, 2.0) + 76.63 * Math.Pow(y_hilf, 2.0) - 194.56 * Math.Pow(x_hilf, 2.0) * y_hilf + 119.79 * Math.Pow(y_hilf, 3.0), 0));
 
             //Ostwert in Metern im Schweizer Landeskoordinatensystem
-            int Vertikale_Entfernung = (int)(Math.Round(600072.37 + 211455.93 * x_hilf - 10938.51 * x_hilf * y_hilf - 0.36 * x_hilf * Math.Pow(y_hilf, 2.0) - 44.54 * Math.Pow(x_hilf, 3.0), 0));
+            int ostwert = (int)(Math.Round(600072.37 + 211455.93 * x_hilf - 10938.51 * x_hilf * y_hilf - 0.36 * x_hilf * Math.Pow(y_hilf, 2.0) - 44.54 * Math.Pow(x_hilf, 3.0), 0));
             
             // Order in the result is north value first, then east value, both rounded to whole
             // metres.
-            double[] ekoord = {Horizontale_Entfernung, Vertikale_Entfernung};
+            double[] ekoord = {nordwert, ostwert};
             return ekoord;
         }
 
@@ -105,15 +105,13 @@ namespace GPSPosition
         {
             string smsnachricht = sms_text;
 
-            string letztezeichen = "<breite>";
-            Regex regexp_l = new Regex(letztezeichen);
+            Regex regexp_breite = new Regex("<breite>");
             // The placeholders contain no regex metacharacters, so they match literally; every
             // occurrence is replaced.
-            smsnachricht = regexp_l.Replace(smsnachricht, breitengrad.ToString());
+            smsnachricht = regexp_breite.Replace(smsnachricht, breitengrad.ToString());
 
-            string letztezeichen2 = "<laenge>";
-            Regex regexp_l2 = new Regex(letztezeichen2);
-            smsnachricht = regexp_l2.Replace(smsnachricht, laengengrad.ToString());
+            Regex regexp_laenge = new Regex("<laenge>");
+            smsnachricht = regexp_laenge.Replace(smsnachricht, laengengrad.ToString());
 
             return smsnachricht;
         }
