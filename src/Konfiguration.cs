@@ -127,8 +127,8 @@ namespace GPSPosition
         {
             // One line, twelve fields, each followed by the separator. A ";" or line break in a
             // text is masked, so it neither shifts the later fields nor cuts the line in two.
-            string fahrtobjekt = format + att_sep + interneterlauben + att_sep + maskieren(kml_speicherort) + att_sep + maskieren(txt_speicherort) + att_sep + geschwindigkeits_format + att_sep + maskieren(sms_nr) + att_sep + maskieren(sms_text) + att_sep + sms_vorschau + att_sep + maskieren(mailaccount) + att_sep + maskieren(mailtext) + att_sep + maskieren(mailempfaenger) + att_sep + maskieren(mailbetreff) + att_sep;
-            return fahrtobjekt;
+            string konfigurationsobjekt = format + att_sep + interneterlauben + att_sep + maskieren(kml_speicherort) + att_sep + maskieren(txt_speicherort) + att_sep + geschwindigkeits_format + att_sep + maskieren(sms_nr) + att_sep + maskieren(sms_text) + att_sep + sms_vorschau + att_sep + maskieren(mailaccount) + att_sep + maskieren(mailtext) + att_sep + maskieren(mailempfaenger) + att_sep + maskieren(mailbetreff) + att_sep;
+            return konfigurationsobjekt;
         }
 
         //Trennzeichen und Zeilenumbrüche in einem Feldinhalt maskieren, "%" zuerst
@@ -144,34 +144,32 @@ namespace GPSPosition
         }
 
         //Deserialisierung von einem serialisiertem Objekt zum Objekt
-        private void Deserialisierung(string fahrtobjekt)
+        private void Deserialisierung(string konfigurationsobjekt)
         {
             // An empty line leaves every default from the constructor in place.
-            if (fahrtobjekt.Length > 0)
+            if (konfigurationsobjekt.Length > 0)
             {
                 int pos = 0;
                 int att_count = 0;
 
-                for (int i = 0; i < fahrtobjekt.Length; i++)
+                for (int i = 0; i < konfigurationsobjekt.Length; i++)
                 {
                     // Each separator closes one field; the text since the last separator is that
                     // field's value.
-                    bool charischar = String.Compare(fahrtobjekt.Substring(i, 1), att_sep) == 0;
-
-                    if (charischar == true)
+                    if (String.Compare(konfigurationsobjekt.Substring(i, 1), att_sep) == 0)
                     {
                         // Fields are matched by position: 0 format through 11 mail subject. Extra
                         // fields beyond 11 are ignored, and missing ones keep their previous
                         // values.
-                        if (att_count == 11) mailbetreff = demaskieren(fahrtobjekt.Substring(pos, i - pos));
-                        if (att_count == 10) mailempfaenger = demaskieren(fahrtobjekt.Substring(pos, i - pos));
-                        if (att_count == 9) mailtext = demaskieren(fahrtobjekt.Substring(pos, i - pos));
-                        if (att_count == 8) mailaccount = demaskieren(fahrtobjekt.Substring(pos, i - pos));
+                        if (att_count == 11) mailbetreff = demaskieren(konfigurationsobjekt.Substring(pos, i - pos));
+                        if (att_count == 10) mailempfaenger = demaskieren(konfigurationsobjekt.Substring(pos, i - pos));
+                        if (att_count == 9) mailtext = demaskieren(konfigurationsobjekt.Substring(pos, i - pos));
+                        if (att_count == 8) mailaccount = demaskieren(konfigurationsobjekt.Substring(pos, i - pos));
                         if (att_count == 7) 
                         {
                             // Booleans are written by bool.ToString as "True"; any other text
                             // reads as false.
-                            if (fahrtobjekt.Substring(pos, i - pos) == "True" | fahrtobjekt.Substring(pos, i - pos) == "true") 
+                            if (konfigurationsobjekt.Substring(pos, i - pos) == "True" | konfigurationsobjekt.Substring(pos, i - pos) == "true") 
                             { 
                                 sms_vorschau = true; 
                             }
@@ -180,15 +178,15 @@ namespace GPSPosition
                                 sms_vorschau = false; 
                             }
                         }
-                        if (att_count == 6) sms_text = demaskieren(fahrtobjekt.Substring(pos, i - pos));
-                        if (att_count == 5) sms_nr = demaskieren(fahrtobjekt.Substring(pos, i - pos));
-                        if (att_count == 4) geschwindigkeits_format = fahrtobjekt.Substring(pos, i - pos);
-                        if (att_count == 3) txt_speicherort = demaskieren(fahrtobjekt.Substring(pos, i - pos));
-                        if (att_count == 2) kml_speicherort = demaskieren(fahrtobjekt.Substring(pos, i - pos));
+                        if (att_count == 6) sms_text = demaskieren(konfigurationsobjekt.Substring(pos, i - pos));
+                        if (att_count == 5) sms_nr = demaskieren(konfigurationsobjekt.Substring(pos, i - pos));
+                        if (att_count == 4) geschwindigkeits_format = konfigurationsobjekt.Substring(pos, i - pos);
+                        if (att_count == 3) txt_speicherort = demaskieren(konfigurationsobjekt.Substring(pos, i - pos));
+                        if (att_count == 2) kml_speicherort = demaskieren(konfigurationsobjekt.Substring(pos, i - pos));
 
                         if (att_count == 1)
                         {
-                            if (fahrtobjekt.Substring(pos, i - pos) == "True" | fahrtobjekt.Substring(pos, i - pos) == "true") 
+                            if (konfigurationsobjekt.Substring(pos, i - pos) == "True" | konfigurationsobjekt.Substring(pos, i - pos) == "true") 
                             { 
                                 interneterlauben = true; 
                             } 
@@ -198,7 +196,7 @@ namespace GPSPosition
                             }
                         }
 
-                        if (att_count == 0) format = fahrtobjekt.Substring(pos, i - pos);
+                        if (att_count == 0) format = konfigurationsobjekt.Substring(pos, i - pos);
 
                         att_count++;
 
@@ -220,10 +218,10 @@ namespace GPSPosition
                 FileStream f = new FileStream(speicherpfad, FileMode.Open);
                 StreamReader r = new StreamReader(f);
                 // Only the first line is read, matching the single line written by Speichern.
-                string fahrt = r.ReadLine();
-                if (fahrt != null)
+                string konfigurationsobjekt = r.ReadLine();
+                if (konfigurationsobjekt != null)
                 {
-                    Deserialisierung(fahrt);
+                    Deserialisierung(konfigurationsobjekt);
                 }
                 // Closing the reader also closes the underlying file stream.
                 r.Close(); 
@@ -252,19 +250,15 @@ namespace GPSPosition
         //Methode für die Programmverzeichniserkennung
         private string programmpfad()
         {
-            string path;
-
             // Directory of the running assembly; the options file lives there rather than in the
             // documents folder.
-            return path = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
+            return Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
         }
 
         //Methode für die Dokumentenverzeichniserkennung
         private string dokumentenpfad()
         {
-            string path;
-
-            return path = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            return Environment.GetFolderPath(Environment.SpecialFolder.Personal);
         }
     }
 }
