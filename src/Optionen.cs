@@ -155,7 +155,7 @@ namespace GPSPosition {
             // combo without the saved choice.
             itm_formatgrad.SelectedText = this.konfig.Format;
             SensePanelComboItem itm_formatgesch = new SensePanelComboItem("formatgesch");
-            itm_formatgesch.OnSelectedIndexChanged += new SensePanelComboItem.SelectedIndexChangedEventHandler(OnComboSelectedIndexChanged2);
+            itm_formatgesch.OnSelectedIndexChanged += new SensePanelComboItem.SelectedIndexChangedEventHandler(OnComboGeschwindigkeitSelectedIndexChanged);
             this.slc_optionen.AddItem(itm_formatgesch);
             // Only the display label is saved, so renaming an entry here changes what the
             // configuration holds and breaks matching of existing saved values.
@@ -236,7 +236,7 @@ namespace GPSPosition {
             // E-Mail Einstellungen
             this.slc_optionen.AddItem(new SensePanelDividerItem("mail", "E-Mail Einstellungen"));
             SensePanelComboItem itm_acc = new SensePanelComboItem("emailacc");
-            itm_acc.OnSelectedIndexChanged += new SensePanelComboItem.SelectedIndexChangedEventHandler(OnComboSelectedIndexChanged3);
+            itm_acc.OnSelectedIndexChanged += new SensePanelComboItem.SelectedIndexChangedEventHandler(OnComboAccountSelectedIndexChanged);
             this.slc_optionen.AddItem(itm_acc);
             // Accounts named "ActiveSync" are left out of the list.
             OutlookSession sess = new OutlookSession();
@@ -338,7 +338,7 @@ namespace GPSPosition {
             }
         }
 
-        private void OnComboSelectedIndexChanged2(object Sender, int Index) {
+        private void OnComboGeschwindigkeitSelectedIndexChanged(object Sender, int Index) {
             if (Sender is StedySoft.SenseSDK.SensePanelComboItem) {
                 this.konfig.Geschwindigkeits_format = (Sender as StedySoft.SenseSDK.SensePanelComboItem).SelectedText;
             }
@@ -374,7 +374,7 @@ namespace GPSPosition {
             }
         }
 
-        private void OnComboSelectedIndexChanged3(object Sender, int Index) {
+        private void OnComboAccountSelectedIndexChanged(object Sender, int Index) {
             if (Sender is StedySoft.SenseSDK.SensePanelComboItem) {
                 this.konfig.MailAccount = (Sender as StedySoft.SenseSDK.SensePanelComboItem).SelectedText;
             }
