@@ -132,7 +132,7 @@ namespace GPSPosition
 	        byte[] data = new byte[10];
             IntPtr ptr = new IntPtr();
 
-            if (devHandle == IntPtr.Zero || devHandle == IntPtr.Zero)
+            if (devHandle == IntPtr.Zero)
                 return false;
 
             //copy to unmanaged data
