@@ -28,7 +28,7 @@ namespace GPSPosition
         private MainMenu mainMenu1;
         private MenuItem mi_beenden;
         private Label l_kurs;
-        private Label label1;
+        private Label l_gpsgeraet;
         private Label l_geraetestatus;
         private Label l_servicestatus;
         private Label l_gps;
@@ -930,7 +930,7 @@ namespace GPSPosition
             this.mi_optionen = new MenuItem();
             this.mi_info = new MenuItem();
             this.l_kurs = new Label();
-            this.label1 = new Label();
+            this.l_gpsgeraet = new Label();
             this.l_geraetestatus = new Label();
             this.l_servicestatus = new Label();
             this.l_gps = new Label();
@@ -1022,12 +1022,12 @@ namespace GPSPosition
             this.l_kurs.Size = new Size(100, 20);
             this.l_kurs.Text = "Kurs:";
             // 
-            // label1
+            // l_gpsgeraet
             // 
-            this.label1.Location = new Point(7, 19);
-            this.label1.Name = "label1";
-            this.label1.Size = new Size(66, 20);
-            this.label1.Text = "GPS-Gerät:";
+            this.l_gpsgeraet.Location = new Point(7, 19);
+            this.l_gpsgeraet.Name = "l_gpsgeraet";
+            this.l_gpsgeraet.Size = new Size(66, 20);
+            this.l_gpsgeraet.Text = "GPS-Gerät:";
             // 
             // l_geraetestatus
             // 
@@ -1175,7 +1175,7 @@ namespace GPSPosition
             this.Controls.Add(this.l_status);
             this.Controls.Add(this.l_service);
             this.Controls.Add(this.l_kurs);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.l_gpsgeraet);
             this.Controls.Add(this.l_geraetestatus);
             this.Controls.Add(this.l_servicestatus);
             this.Controls.Add(this.l_gps);
