@@ -146,8 +146,7 @@ namespace GPSPosition
                 using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
                 using (Bitmap geladen = new Bitmap(response.GetResponseStream()))
                 {
-                    Bitmap bit = new Bitmap(geladen);
-                    return bit;
+                    return new Bitmap(geladen);
                 }
             }
             catch 
